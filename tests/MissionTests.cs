@@ -37,7 +37,7 @@ public class MissionTests : SceneTest
         Assert.NotNull(Find("enemy0_0"));
         Assert.Equal(GameManager.GameMode.Duel, Game.gameMode);
         Assert.Equal("0:30", Timer.text);
-        Run("wait 21");
+        Run("wait 21.5");
         Assert.Equal("0:09", Timer.text);
         Assert.Equal(Color.red, Timer.color);
     }

@@ -18,9 +18,10 @@ namespace UnityEngine
         internal static int sceneIndex = -1, pendingScene = -1;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<GameObject> doomed = new List<GameObject>();
-        internal static List<(MonoBehaviour target, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
+        internal static List<(MonoBehaviour target, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static bool building;
-        internal static float now, deltaTime = step;
+        internal static float deltaTime = step;
+        internal static double now;
         static float fixedDebt;
         static int frame;
         static List<Routine> routines = new List<Routine>();
@@ -31,7 +32,7 @@ namespace UnityEngine
             internal MonoBehaviour owner;
             internal IEnumerator body;
             internal int frame;
-            internal float until;
+            internal double until;
         }
 
         internal static IEnumerable<GameObject> Active() => objects.Where(o => o.activeInHierarchy);
@@ -99,7 +100,7 @@ namespace UnityEngine
             now += deltaTime;
             Each("Update");
             foreach (var r in routines.ToList())
-                if (routines.Contains(r) && frame >= r.frame && now >= r.until - 1e-4f) Resume(r);
+                if (routines.Contains(r) && frame >= r.frame && now >= r.until - 1e-4) Resume(r);
             foreach (var i in invokes.ToList())
                 if (now >= i.due - 1e-4f && invokes.Remove(i)) Send(i.target, i.method);
             Each("LateUpdate");
