@@ -43,8 +43,8 @@ public class Ragdoll : MonoBehaviour
 
             }
             // With internet, the first full death pauses the game and offers a rewarded video; a
-            // later death, or one offline, kills the player.
-            if (deadPartsCounter == allParts.Length)
+            // later death, or one offline, kills the player, unless "die" already has.
+            if (deadPartsCounter == allParts.Length && alive)
             {
                 if (GameManager.Internet && !once)
                 {
