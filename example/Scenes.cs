@@ -46,12 +46,12 @@ static class Scenes
         camera.transform.position = new Vector3(0, 0, -10);
         camera.AddComponent<Camera>().orthographicSize = 6;
         camera.AddComponent<CamFollow>();
-        Make("arrow").AddComponent<ArrowHelper>();
-        Make("arrowUi").AddComponent<ArrowUi>();
         Make("ignoreColl").AddComponent<IgnoreColl>();
 
         var torso = Body("headPlayer", "torsoPlay", null, new Vector3(0, 0, 0), true);
         GameObject.Find("headPlayer").AddComponent<Ragdoll>().torso = torso;
+        Make("arrow", torso.transform).AddComponent<ArrowHelper>();
+        Make("arrowUi").AddComponent<ArrowUi>();
 
         game.lvlBtn = new GameObject[10];
         game.levels = new GameObject[10];
