@@ -80,13 +80,6 @@ public class MissionTests : SceneTest
         Assert.Equal("+ 12sec", Game.addToTime.text);
         Run("wait 1");
         Assert.Equal("", Game.addToTime.text);
-
-        foreach (var part in parts) Run("hit armR enemy0_0/" + part + " 20");
-        Run("wait 1");
-        Assert.False(Find("enemy0_0/head").GetComponent<HingeJoint2D>().enabled);
-        Assert.Equal(1, AudioSource.enginePlayed["DeathSFX"]);
-        Run("wait 2");
-        Assert.Null(Find("enemy0_0/head"));
     }
 
     [Fact]
@@ -98,11 +91,16 @@ public class MissionTests : SceneTest
     }
 
     [Fact]
-    public void WinningUnlocksTheNextLevelAndContinuePlaysIt()
+    public void DeadEnemyFallsApartWinUnlocksAndContinuePlaysTheNextLevel()
     {
         Run("click mission", "click continue", "hit enemy0_0/head headPlayer 20");
         foreach (var part in parts) Run("hit armR enemy0_0/" + part + " 20");
-        Run("wait 3.5");
+        Run("wait 1");
+        Assert.False(Find("enemy0_0/head").GetComponent<HingeJoint2D>().enabled);
+        Assert.Equal(1, AudioSource.enginePlayed["DeathSFX"]);
+        Assert.Null(Find("winPanel"));
+        Run("wait 2.5");
+        Assert.Null(Find("enemy0_0/head"));
         Assert.NotNull(Find("winPanel"));
         Assert.Equal(1, Advertisement.engineShown["video"]);
         Assert.Equal(Color.gray, Sprite("headPlayer").color);
