@@ -102,8 +102,9 @@ namespace UnityEngine
             foreach (var r in routines.ToList())
                 if (routines.Contains(r) && frame >= r.frame && now >= r.until - 1e-4) Resume(r);
             foreach (var i in invokes.ToList())
-                if (now >= i.due - 1e-4f && invokes.Remove(i)) Send(i.target, i.method);
+                if (now >= i.due - 1e-4 && invokes.Remove(i)) Send(i.target, i.method);
             Each("LateUpdate");
+            if (doomed.Count == 0) return;
             doomed.ForEach(Kill);
             doomed.Clear();
             Forget();
