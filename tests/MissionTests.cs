@@ -9,8 +9,6 @@ public class MissionTests : SceneTest
 {
     static GameManager Game => GameManager.instance;
     static Text Timer => Find("timer").GetComponent<Text>();
-    static SpriteRenderer Sprite(string path) => Find(path).GetComponent<SpriteRenderer>();
-    static readonly string[] parts = { "head", "torso", "armL", "armR", "legL", "legR" };
 
     [Fact]
     public void OpeningStandsStillWithTutorialOnceAndUnlockedButtons()
@@ -94,7 +92,7 @@ public class MissionTests : SceneTest
     public void DeadEnemyFallsApartWinUnlocksAndContinuePlaysTheNextLevel()
     {
         Run("click mission", "click continue", "hit enemy0_0/head headPlayer 20");
-        foreach (var part in parts) Run("hit armR enemy0_0/" + part + " 20");
+        HitAllParts("enemy0_0");
         Run("wait 1");
         Assert.False(Find("enemy0_0/head").GetComponent<HingeJoint2D>().enabled);
         Assert.Equal(1, AudioSource.enginePlayed["DeathSFX"]);

@@ -7,7 +7,6 @@ public class RagdollTests : SceneTest
 {
     // In the order FindGameObjectsWithTag("parts") gives them; HealPlayer heals the first five.
     static readonly string[] playerParts = { "torsoPlay", "headPlayer", "armL", "armR", "legL", "legR" };
-    static SpriteRenderer Sprite(string path) => Find(path).GetComponent<SpriteRenderer>();
     static bool Dead(string path) => Find(path).GetComponent<BodyColl>().dead;
     static float EnemyDistance() => Vector3.Distance(Find("enemy0_0/torso").transform.position, Find("Player").transform.position);
 

@@ -13,7 +13,7 @@ public class SandboxTests : SceneTest
         Run("click sandbox", "click sandcont", "wait 2");
         Assert.Equal("0:03", Find("timer").GetComponent<Text>().text);
         Assert.Equal(1, Enemies);
-        foreach (var part in new[] { "head", "torso", "armL", "armR", "legL", "legR" }) Run("hit armR enemy(Clone)/" + part + " 20");
+        HitAllParts("enemy(Clone)");
         Run("wait 3.5");
         Assert.Equal(0, Enemies);
         Assert.Equal(1, Social.engineScores[StickWarRes.leaderboard_survival]);

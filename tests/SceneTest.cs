@@ -33,4 +33,11 @@ public abstract class SceneTest
     }
 
     protected static GameObject Find(string name) => Program.Find(name);
+    protected static SpriteRenderer Sprite(string path) => Find(path).GetComponent<SpriteRenderer>();
+
+    /// <summary>Hits every part of the enemy hard enough to kill it.</summary>
+    protected static void HitAllParts(string enemy)
+    {
+        foreach (var part in new[] { "head", "torso", "armL", "armR", "legL", "legR" }) Run("hit armR " + enemy + "/" + part + " 20");
+    }
 }
