@@ -195,7 +195,8 @@ public class GameManager : MonoBehaviour
                 }
 
                 // These resume the same enumerators stopped in Win, continuing from where they
-                // stopped.
+                // stopped; the timer ticks at once, so its stale count is reset first.
+                seconds = 30;
                 StartCoroutine(timeMission);
                 StartCoroutine(checkWin);
                 

@@ -126,6 +126,17 @@ public class MissionTests : SceneTest
     }
 
     [Fact]
+    public void WinWithOneSecondLeftContinuesWithAFreshTimer()
+    {
+        Run("click mission", "click continue", "wait 29.5");
+        Object.Destroy(Find("enemy0_0/torso"));
+        Run("wait 0.1", "click continue", "wait 1");
+        Assert.True(Find("headPlayer").GetComponent<HingeJoint2D>().enabled);
+        Assert.Equal("0:29", Timer.text);
+        Assert.Equal(Color.white, Timer.color);
+    }
+
+    [Fact]
     public void AfterTheLastLevelTheGameSceneLoadsAgain()
     {
         PlayerPrefs.SetInt("maxLvl", 10);
