@@ -382,6 +382,9 @@ public class GameManager : MonoBehaviour
     {
         admanager.ShowIntersitial();
         losePanel.SetActive(true);
+        // As in Win, the mission ends here: no later timeout death and no win after the loss.
+        StopCoroutine(checkWin);
+        StopCoroutine(timeMission);
     }
 
     /// <summary>

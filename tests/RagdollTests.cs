@@ -75,6 +75,14 @@ public class RagdollTests : SceneTest
         Assert.NotNull(Find("losePanel"));
         Assert.Equal(1, AudioSource.enginePlayed["DeathSFX"]);
         Assert.Equal(1, Advertisement.engineShown["video"]);
+
+        // A lost mission stays lost: the timer runs out and the enemy dies, with no second death or win.
+        Run("wait 30");
+        HitAllParts("enemy0_0");
+        Run("wait 3");
+        Assert.Null(Find("winPanel"));
+        Assert.Equal(1, Advertisement.engineShown["video"]);
+        Assert.Equal(0, PlayerPrefs.GetInt("maxLvl"));
     }
 
     [Fact]
