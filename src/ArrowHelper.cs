@@ -40,7 +40,7 @@ public class ArrowHelper : MonoBehaviour
     {
         GameObject tMin = null;
         float minDist = Mathf.Infinity;
-        Vector3 currentPos = GameObject.FindGameObjectWithTag("Player").gameObject.transform.position;
+        Vector3 currentPos = GameObject.FindGameObjectWithTag("Player").transform.position;
         foreach (GameObject t in enemies)
         {
             if(t== null)

@@ -305,7 +305,7 @@ public class GameManager : MonoBehaviour
                 int rndHeight = Random.Range(0, 20);
 
                 Vector2 toSpawn = new Vector2(rnd, rndHeight);
-                GameObject a = Instantiate(enemyAI, toSpawn, Quaternion.identity);
+                Instantiate(enemyAI, toSpawn, Quaternion.identity);
             }
             // The count is taken after spawning, so it governs the next round.
             if (HowMuchEnemies() >= 4)
@@ -335,8 +335,7 @@ public class GameManager : MonoBehaviour
 
     int HowMuchEnemies()
     {
-        GameObject[] enemys = GameObject.FindGameObjectsWithTag("Enemy");
-        return enemys.Length;
+        return GameObject.FindGameObjectsWithTag("Enemy").Length;
     }
 
     void CheckIfAllDead()

@@ -76,7 +76,7 @@ public class RaggyAI : MonoBehaviour
             {
                 // me is this enemy's index in enemyAIs, matched by grandparent name against this
                 // parent's name.
-                if (enemyAIs[i].transform.parent.transform.parent.name == transform.parent.name)
+                if (enemyAIs[i].transform.parent.parent.name == transform.parent.name)
                 {
                     me = i;
                 }
@@ -169,8 +169,7 @@ public class RaggyAI : MonoBehaviour
 
     int EnemiesOnBoard()
     {
-        GameObject[] enemys = GameObject.FindGameObjectsWithTag("Enemy");
-        return enemys.Length;
+        return GameObject.FindGameObjectsWithTag("Enemy").Length;
     }
 
     void DestroyNotActive()

@@ -41,7 +41,6 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; }
         public bool activeSelf { get; internal set; } = true;
-        public GameObject gameObject => this;
 
         public bool activeInHierarchy => activeSelf && !enginePrefab && !engineDestroyed
             && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
