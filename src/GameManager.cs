@@ -43,13 +43,13 @@ public class GameManager : MonoBehaviour
     public Text addToTime;
     public Text adLoadingTxt;
 
-    int i;
+    int deadEnemies;
 
     int currentLvl;
     public GameObject[] levels;
 
     bool once;
-    bool onceanother;
+    bool timedOut;
     bool rewarded;
 
     public enum GameMode
@@ -130,11 +130,11 @@ public class GameManager : MonoBehaviour
             {
                 timer.color = Color.white;
             }
-            if (seconds <= 0 && !onceanother)
+            if (seconds <= 0 && !timedOut)
             {
                 
                 GameObject.Find("headPlayer").GetComponent<Ragdoll>().DIE();
-                onceanother = true;
+                timedOut = true;
                 StopCoroutine(timeMission);
             }
             yield return new WaitForSeconds(1);
@@ -341,18 +341,18 @@ public class GameManager : MonoBehaviour
     void CheckIfAllDead()
     {
         GameObject[] enemys = GameObject.FindGameObjectsWithTag("Enemy");
-        i = 0;
+        deadEnemies = 0;
         foreach (var en in enemys)
         {
             
             if (!en.transform.parent.GetComponent<RaggyAI>().alive)
             {
-                i++;
+                deadEnemies++;
             }
         }
 
         // A win needs every enemy dead and only counts in missions; once stops it firing twice.
-        if (i == enemys.Length && once==false && PlayerPrefs.GetInt("Missions")==1)
+        if (deadEnemies == enemys.Length && once==false && PlayerPrefs.GetInt("Missions")==1)
         {
             Debug.Log("LAIMIEJAI ZALTI");
             once = true;

@@ -15,7 +15,7 @@ public class RaggyAI : MonoBehaviour
 
     Transform Player;
     Vector3 pos;
-    GameObject tmpObje;
+    GameObject target;
     Rigidbody2D myrb;
     int deadPartsCounter;
     public int maxdeadparts;
@@ -55,7 +55,7 @@ public class RaggyAI : MonoBehaviour
 
         myrb = GetComponent<Rigidbody2D>();
         StartCoroutine(Retarget());
-        StartCoroutine(RandomNumb());
+        StartCoroutine(ToggleAttack());
         StartCoroutine(DeadOrAlive());
 
         FindRoayalEnemies();
@@ -92,8 +92,8 @@ public class RaggyAI : MonoBehaviour
            // enemy).
            randtarget = UnityEngine.Random.Range(1, 3);
 
-            float seed = UnityEngine.Random.Range(5f, 10f);
-            yield return new WaitForSeconds(seed);
+            float delay = UnityEngine.Random.Range(5f, 10f);
+            yield return new WaitForSeconds(delay);
         }
     }
 
@@ -190,7 +190,7 @@ public class RaggyAI : MonoBehaviour
             if (GameManager.instance.gameMode == GameManager.GameMode.Duel)
             {
                 pos = Player.position;
-                tmpObje = Player.gameObject;
+                target = Player.gameObject;
             }
 
             else if (GameManager.instance.gameMode == GameManager.GameMode.BattleRoayale)
@@ -198,7 +198,7 @@ public class RaggyAI : MonoBehaviour
                 if (randtarget == 1)
                 {
                     pos = Player.position;
-                    tmpObje = Player.gameObject;
+                    target = Player.gameObject;
                 }
                 else if (randtarget == 2)
                 {
@@ -210,12 +210,12 @@ public class RaggyAI : MonoBehaviour
                     if (rnd != me && enemyAIs[rnd] != null)
                     {
                         pos = enemyAIs[rnd].transform.position;
-                        tmpObje = enemyAIs[rnd];
+                        target = enemyAIs[rnd];
                     }
                     else
                     {
                         pos = Player.position;
-                        tmpObje = Player.gameObject;
+                        target = Player.gameObject;
                     }
 
                 }
@@ -225,13 +225,13 @@ public class RaggyAI : MonoBehaviour
 
         }
     }
-    IEnumerator RandomNumb()
+    IEnumerator ToggleAttack()
     {
         while (alive)
         {
             // Attack and retreat alternate every 2 to 4 seconds.
-            float seed = UnityEngine.Random.Range(2, 4f);
-            yield return new WaitForSeconds(seed);
+            float delay = UnityEngine.Random.Range(2, 4f);
+            yield return new WaitForSeconds(delay);
             attack = !attack;
         }
     }
